@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class Credits : MonoBehaviour
+{
+	void Start()
+	{
+	}
+	
+	void Update(){}
+}
