@@ -243,12 +243,12 @@ public class AICar : MonoBehaviour
 
 	void NormalSpeedLimitsLoad()
 	{
-		speedLimitsArray = aiSpeedSelector.SelectNormalSpeedLimitsArray(car);
+		speedLimitsArray = aiSpeedSelector.SelectNormalSpeedLimitsArray(car) ?? speedLimitsArray;
 	}
 
 	void ReversedSpeedLimitsLoad()
 	{
-		speedLimitsArray = aiSpeedSelector.SelectReversedSpeedLimitsArray(car);
+		speedLimitsArray = aiSpeedSelector.SelectReversedSpeedLimitsArray(car) ?? speedLimitsArray;
 	}
 
 	void UpdateWayPointArray()

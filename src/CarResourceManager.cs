@@ -98,7 +98,7 @@ public class CarResourceManager : MonoBehaviour
 			{
 				renderer.material = bodyMat;
 			}
-			else if (carInfo.SetupType(carInfo.model) == CarPhysicsSetup.Normal && !renderer.name.Contains("Shadow"))
+			else if (carInfo.SetupType(carInfo.model) == CarSetupType.Old && !renderer.name.Contains("Shadow"))
 			{
 				renderer.material = wheelMat;
 			}

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using UnityEngine;
+using Object = UnityEngine.Object;
 
 public class GameController : MonoBehaviour {
     public static GameController instance;

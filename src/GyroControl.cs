@@ -17,7 +17,7 @@ public class GyroControl : MonoBehaviour {
     }
 
     private static void Create() {
-        instance = CreationHelper.SpawnScriptInstance<GyroControl>();
+        instance = CreationHelper.SpawnScriptInstance<GyroControl>(null);
         instance.Init();
         instance.StartGyro();
     }

@@ -1,6 +1,7 @@
 using System.Collections;
 using MIVEFEN.MoPubLib;
 using MIVEFEN.Rater;
+using NRater = MIVEFEN.Rater.NRater;
 using MIVEFEN.Other.Info;
 using UnityEngine;
 

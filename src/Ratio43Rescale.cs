@@ -7,7 +7,7 @@ public class Ratio43Rescale : MonoBehaviour
     void Start()
     {
         // Only 4:3 screens get vec; other aspects keep the prefab scale.
-        if (Device.ScreenAspect == ScreenAspect.ASPECT_4_3)
+        if (Device.ScreenAspect == ScreenRatio.Ratio43)
             gameObject.transform.localScale = vec;
     }
 }

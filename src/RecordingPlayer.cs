@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.IO;
-using Common;
 public class RecordingPlayer : MonoBehaviour {
     List<Recorder.Snapshot> snapshots;
     Transform tf;
