@@ -276,7 +276,8 @@ public class TrackController : MonoBehaviour {
 	}
 
 	private void LapFinished (int carID, PlayerProgress progress) {
-		CalcLapTime(progress, carID == 0);
+		// A car that has finished keeps crossing the line; its lap times are complete.
+		if (!progress.finished) CalcLapTime(progress, carID == 0);
 
 		progress.currentLap++;
 		progress.currentCheckpointNum = 0;
