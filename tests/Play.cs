@@ -34,14 +34,16 @@ namespace Tests
         }
 
         /// <summary>Loads a race as the menu does, past the training races.</summary>
-        public static void Race(TrackInfo.Track track, bool reversed = false, int opponents = 3, CarModel car = CarModel.Porsche911GT3, int param = 0)
+        public static void Race(TrackInfo.Track track, bool reversed = false, int opponents = 3, CarModel car = CarModel.Porsche911GT3, int param = 0, bool tilt = true)
         {
             ToMenu();
             PlayerData.trainingRaces = 0;
+            Options.SteeringWithGyro = tilt;
             Global.raceData = new RaceData(new CarInfo(car, 1), opponents);
             Global.raceData.trackInfo = new TrackInfo(track, reversed, true);
             Global.raceData.trackInfo.additionalParam = param;
             Application.LoadLevel(track.ToString());
+            Engine.Step();
             Engine.Step();
         }
 
@@ -52,27 +54,36 @@ namespace Tests
             return GameController.instance.track.playerProgresses[car];
         }
 
-        /// <summary>Holds the throttle and tilts toward a point of the centre line ahead until the
-        /// player finishes, or the time runs out.</summary>
-        public static void DriveToFinish(float seconds = 90)
+        /// <summary>Holds the throttle and tilts toward a point of the centre line (ahead metres
+        /// on) until the player finishes or the time runs out; each frame is shown to watch.</summary>
+        public static void Drive(float seconds = 90, float ahead = 20, Action watch = null)
         {
             Loop loop = Tracks.For(Global.raceData.trackInfo);
+            DriveTo(() =>
+            {
+                float best = 0, bestDistance = float.MaxValue;
+                for (float u = 0; u < loop.Length; u += 2)
+                {
+                    float d = (loop.Point(u) - Player.transform.position).sqrMagnitude;
+                    if (d < bestDistance) { bestDistance = d; best = u; }
+                }
+                return loop.Point(best + ahead);
+            }, seconds, watch);
+        }
+
+        public static void DriveTo(Func<Vector3> target, float seconds, Action watch = null)
+        {
             Do("press Throttle");
             for (int frame = 0; frame < seconds * 60 && !Progress().finished; frame++)
             {
                 Transform car = Player.transform;
-                float best = 0, bestDistance = float.MaxValue;
-                for (float u = 0; u < loop.Length; u += 2)
-                {
-                    float d = (loop.Point(u) - car.position).sqrMagnitude;
-                    if (d < bestDistance) { bestDistance = d; best = u; }
-                }
-                Vector3 to = loop.Point(best + 20) - car.position;
+                Vector3 to = target() - car.position;
                 float angle = Mathf.Atan2(Vector3.Dot(to, car.right), Vector3.Dot(to, car.forward));
                 Input.Tilt(Mathf.Clamp(angle * 0.8f, -0.45f, 0.45f));
                 Engine.Step();
+                if (watch != null) watch();
             }
-            Do("release Throttle");
+            Do("release Throttle", "tilt 0");
         }
     }
 }
