@@ -5,7 +5,7 @@ namespace Host
 {
     /// <summary>The Desert scene: an open plain with 21 checkpoint rings, of which each layout
     /// variant visits its own group in its own order.</summary>
-    static class Desert
+    public static class Desert
     {
         /// <summary>Checkpoint k (one-based) on a 7 by 3 grid, 100 m apart.</summary>
         public static Vector3 Checkpoint(int k)

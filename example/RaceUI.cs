@@ -159,7 +159,7 @@ namespace Host
 
             var area = Obj("SteeringSlider", go.transform, -5, -3.5f);
             Box(area, 4.4f, 2.4f);
-            area.AddComponent<UIFloatingElement>().side = UIFloatingElement.UIFloatSide.Left;
+            Float(area, UIFloatingElement.UIFloatSide.Left);
             var slider = area.AddComponent<SteeringSlider>();
             slider.startX = -2;
             slider.endX = 2;
@@ -170,12 +170,21 @@ namespace Host
             area.AddComponent<SetSteeringPos>().throttleCol = buttons.throttleButton.GetComponent<BoxCollider>();
         }
 
+        /// <summary>Kept at its distance from one side of the screen; the UI camera shows 5 units
+        /// above and below its centre.</summary>
+        static void Float(GameObject go, UIFloatingElement.UIFloatSide side)
+        {
+            var floating = go.AddComponent<UIFloatingElement>();
+            floating.side = side;
+            floating.halfScreenHeight = 5;
+        }
+
         static BoolButton Pedal(string name, Transform parent, float x, float y, UIFloatingElement.UIFloatSide side)
         {
             var go = Obj(name, parent, x, y, -0.2f);
             Box(go, 2f, 1.6f);
             go.AddComponent<TextMesh>().text = name;
-            go.AddComponent<UIFloatingElement>().side = side;
+            Float(go, side);
             return go.AddComponent<BoolButton>();
         }
 
@@ -184,7 +193,7 @@ namespace Host
             var go = Obj("IngameHelp", parent, 0, 0, -0.5f);
             var help = go.AddComponent<IngameHelp>();
             help.steerTilt = Label("HelpTilt", go.transform, -5, 0, "Tilt the phone to steer").gameObject;
-            help.steerTilt.AddComponent<UIFloatingElement>().side = UIFloatingElement.UIFloatSide.Left;
+            Float(help.steerTilt, UIFloatingElement.UIFloatSide.Left);
             help.steerTilt.AddComponent<SetPosHelpTilt>();
             help.steerTiltBG = Obj("HelpTiltBackground", go.transform, -5, 0);
             help.steerSwipe = Label("HelpSwipe", go.transform, -5, -1, "Slide here to steer").gameObject;
@@ -195,10 +204,10 @@ namespace Host
             help.swipeHandbrakeText = Label("HelpSwipeHandbrakeText", go.transform, 4.5f, -0.8f, "Handbrake").gameObject;
             help.tiltHandbrakeObject = Obj("HelpTiltHandbrake", go.transform, -6, -3.5f);
             help.tiltHandbrakeText = Label("HelpTiltHandbrakeText", go.transform, -6, -2.8f, "Handbrake").gameObject;
-            help.tiltHandbrakeText.AddComponent<UIFloatingElement>().side = UIFloatingElement.UIFloatSide.Right;
+            Float(help.tiltHandbrakeText, UIFloatingElement.UIFloatSide.Right);
             help.tiltHandbrakeText.AddComponent<UIHelpBrake>();
             help.steerLable = Label("HelpSteerLabel", go.transform, -5, 1, "Steering").gameObject;
-            help.steerLable.AddComponent<UIFloatingElement>().side = UIFloatingElement.UIFloatSide.Left;
+            Float(help.steerLable, UIFloatingElement.UIFloatSide.Left);
             help.steerLable.AddComponent<SetPosHelpSteeringLabel>();
             go.SetActive(false);
             return go;
@@ -208,6 +217,7 @@ namespace Host
         static HelpController HelpSteps(UIControl ui)
         {
             var go = Obj("HelpSteps", ui.transform, 0, 0, -2);
+            go.AddComponent<Ratio43Rescale>().vec = new Vector3(0.9f, 0.9f, 1);
             var help = go.AddComponent<HelpController>();
             help.uiControl = ui;
             help.underlay = Obj("HelpUnderlay", go.transform, 0, 0, 0.5f);

@@ -26,17 +26,17 @@ namespace Tests
 
         /// <summary>From a fresh start to the menu: the privacy notice accepted, the entry ad
         /// timed out.</summary>
-        public static void ToMenu()
+        public static void ToMenu(bool debug = false)
         {
-            Sandbox.Boot();
+            Sandbox.Boot(debug);
             Do("wait 1", "tap Accept", "wait 8");
             Assert.Equal("Main", Application.loadedLevelName);
         }
 
         /// <summary>Loads a race as the menu does, past the training races.</summary>
-        public static void Race(TrackInfo.Track track, bool reversed = false, int opponents = 3, CarModel car = CarModel.Porsche911GT3, int param = 0, bool tilt = true)
+        public static void Race(TrackInfo.Track track, bool reversed = false, int opponents = 3, CarModel car = CarModel.Porsche911GT3, int param = 0, bool tilt = true, bool debug = false)
         {
-            ToMenu();
+            ToMenu(debug);
             PlayerData.trainingRaces = 0;
             Options.SteeringWithGyro = tilt;
             Global.raceData = new RaceData(new CarInfo(car, 1), opponents);
