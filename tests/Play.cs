@@ -34,7 +34,7 @@ namespace Tests
         }
 
         /// <summary>Loads a race as the menu does, past the training races.</summary>
-        public static void Race(TrackInfo.Track track, bool reversed = false, int opponents = 3, CarModel car = CarModel.Porsche911GT3, int param = 0, bool tilt = true, bool debug = false)
+        public static void Race(TrackInfo.Track track, bool reversed = false, int opponents = 3, CarModel car = CarModel.Porsche911GT3, int param = 0, bool tilt = true, bool debug = false, bool equal = false)
         {
             ToMenu(debug);
             PlayerData.trainingRaces = 0;
@@ -42,6 +42,7 @@ namespace Tests
             Global.raceData = new RaceData(new CarInfo(car, 1), opponents);
             Global.raceData.trackInfo = new TrackInfo(track, reversed, true);
             Global.raceData.trackInfo.additionalParam = param;
+            if (equal) Global.raceData.EqualizeOpponents();
             Application.LoadLevel(track.ToString());
             Engine.Step();
             Engine.Step();
