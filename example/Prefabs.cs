@@ -72,7 +72,8 @@ namespace Host
         /// the car layer, carries the collider that checkpoints and opponents see.</summary>
         static GameObject Car(CarModel model)
         {
-            var go = new GameObject("Car" + model);
+            // ShadowController knows the Skyline by its full name.
+            var go = new GameObject("Car" + model + (model == CarModel.NissanSkyline ? "R34" : ""));
             go.AddComponent<Car>().type = model;
             go.AddComponent<CarController>().enabled = false;
             go.AddComponent<Drivetrain>().veloLimit = TopSpeed(model);

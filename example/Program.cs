@@ -14,6 +14,8 @@ namespace Host
         public static void Setup(string dataDirectory, int seed, bool debug)
         {
             Application.persistentDataPath = dataDirectory;
+            Application.platform = RuntimePlatform.Android;
+            SystemInfo.supportsAccelerometer = true;
             UnityEngine.Random.InitState(seed);
             LayerMask.layerNames[Build.CarLayer] = "Car";
             Prefabs.Register();

@@ -79,6 +79,7 @@ namespace Host
             ui.ingameHelp = IngameHelp(ui.transform);
             control.helpController = HelpSteps(ui);
             control.firstTimeHelp = ui.firstTimeHelp = Label("FirstTimeHelp", ui.transform, 0, 2.5f, "Hold the pedal to go, steer to stay on the track").gameObject.AddComponent<FirstTimeHelp>();
+            ui.firstTimeHelp.gameObject.SetActive(false);
             ui.tutorialLabels = Obj("TutorialLabels", ui.transform, 0, 0);
             Label("ThrottleLabel", ui.tutorialLabels.transform, 6.5f, -1.5f, "GAS");
             Label("BrakeLabel", ui.tutorialLabels.transform, 4, -1.5f, "BRAKE");

@@ -68,7 +68,7 @@ namespace UnityEngine
     public static class SystemInfo
     {
         public static bool supportsGyroscope;
-        public static bool supportsAccelerometer = true;
+        public static bool supportsAccelerometer;
         public static string graphicsDeviceName = "Stand-in GPU";
         public static int systemMemorySize = 2048;
         public static int processorCount = 4;
