@@ -39,8 +39,9 @@ namespace Tests
         {
             if (Sandbox.Run(this)) return;
             Play.ToMenu();
-            Play.Do("tap Options");
-            Assert.True(Play.Shows("Tilt"));
+            Play.Do("tap Options", "tap Swipe");
+            Assert.False(Options.SteeringWithGyro);
+            Assert.Equal(0, PlayerPrefs.GetInt("SteeringMethod"));
             Play.Do("tap SoundTab");
             Assert.False(Play.Shows("Tilt"));
             Play.Do("drag MusicSlider 0.4", "release MusicSlider", "drag SoundSlider 0.7", "release SoundSlider");
@@ -48,11 +49,9 @@ namespace Tests
             Assert.Equal((-1.78f + 3) / 6, Options.MusicVolume, 2);
             Assert.Equal(0.8f * Options.MusicVolume, AudioControl.instance.music.volume, 3);
             Assert.Equal(Options.SoundVolume, AudioControl.instance.buttonSound.volume, 3);
-            Assert.Equal(0.75f, PlayerPrefs.GetFloat("OptionsMusicVol", 0.75f));
-
-            Play.Do("tap ControlsTab", "tap Swipe");
-            Assert.False(Options.SteeringWithGyro);
-            Assert.Equal(0, PlayerPrefs.GetInt("SteeringMethod"));
+            Assert.Equal(0.75f, PlayerPrefs.GetFloat("OptionsMusicVol"));
+            Play.Do("tap ControlsTab");
+            Assert.True(Play.Shows("Tilt"));
             Play.Do("tap OptionsClose");
             Assert.Equal(Options.MusicVolume, PlayerPrefs.GetFloat("OptionsMusicVol"));
             Assert.Equal(Options.SoundVolume, PlayerPrefs.GetFloat("OptionsSoundVol"));
