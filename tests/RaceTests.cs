@@ -50,6 +50,7 @@ namespace Tests
             float fast = drive.velo;
             Assert.True(fast > 10);
             Assert.Equal(drive.GetDisplaySpeed().ToString(), Control.ui.speedDisplay.speedDisplay.text);
+            Assert.InRange(Control.ui.speedDisplay.speedBarMaterial.GetFloat("_Progress"), 0.5f, 0.99f);
             Play.Do("release Throttle", "press Brake", "wait 0.5", "release Brake");
             Assert.True(drive.velo < fast - 5);
             float slower = drive.velo;

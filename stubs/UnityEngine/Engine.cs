@@ -253,11 +253,6 @@ namespace UnityEngine
             invokes.RemoveAll(i => ReferenceEquals(i.owner, b) && (name == null || i.name == name));
         }
 
-        internal static bool IsInvoking(MonoBehaviour b, string name)
-        {
-            return invokes.Exists(i => ReferenceEquals(i.owner, b) && i.name == name);
-        }
-
         static void RunInvokes()
         {
             var due = invokes.FindAll(i => i.time <= time);
@@ -431,7 +426,6 @@ namespace UnityEngine
         public static float time { get { return (float)timeAsDouble; } }
         internal static double timeAsDouble { get { return Engine.inFixedStep ? Engine.fixedTime : Engine.time; } }
         public static float deltaTime { get { return Engine.inFixedStep ? fixedDeltaTime : (float)Engine.frameDelta; } }
-        public static int frameCount { get { return Engine.frame; } }
     }
 
     public static class Debug

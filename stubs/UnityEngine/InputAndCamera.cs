@@ -112,7 +112,7 @@ namespace UnityEngine
         static readonly HashSet<KeyCode> nextKeys = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
         static int nextFingerId;
-        static bool mouseDown, mouseUp, mouseHeld;
+        static bool mouseDown;
         static readonly Gyroscope gyroscope = new Gyroscope();
 
         public static bool multiTouchEnabled = true;
@@ -122,9 +122,6 @@ namespace UnityEngine
         public static Gyroscope gyro { get { return gyroscope; } }
         public static int touchCount { get { return touches.Count; } }
         public static Touch GetTouch(int index) { return touches[index]; }
-        public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
-        public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUp; }
-        public static bool GetMouseButton(int button) { return button == 0 && mouseHeld; }
         public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
 
         // ---- the host's side: what happens in the next frame ----
@@ -169,14 +166,8 @@ namespace UnityEngine
                     phase = f.began ? TouchPhase.Began : f.ended ? TouchPhase.Ended : f.moved ? TouchPhase.Moved : TouchPhase.Stationary
                 });
             if (!multiTouchEnabled && touches.Count > 1) touches.RemoveRange(1, touches.Count - 1);
-            mouseDown = mouseUp = false;
-            if (touches.Count > 0)
-            {
-                mousePosition = touches[0].position;
-                mouseDown = touches[0].phase == TouchPhase.Began;
-                mouseUp = touches[0].phase == TouchPhase.Ended;
-            }
-            mouseHeld = touches.Count > 0 && !mouseUp;
+            mouseDown = touches.Count > 0 && touches[0].phase == TouchPhase.Began;
+            if (touches.Count > 0) mousePosition = touches[0].position;
             fingers.RemoveAll(f => f.ended && !f.began);
             foreach (var f in fingers) f.began = f.moved = false;
             keysDown.Clear();

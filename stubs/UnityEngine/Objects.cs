@@ -222,7 +222,6 @@ namespace UnityEngine
             return null;
         }
 
-        public bool CompareTag(string t) { return tag == t; }
     }
 
     public class Component : Object
@@ -274,8 +273,6 @@ namespace UnityEngine
                 if (go != null) Engine.Refresh(go);
             }
         }
-
-        public bool isActiveAndEnabled { get { return enabledField && go.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour
@@ -287,8 +284,6 @@ namespace UnityEngine
         public void CancelInvoke(string methodName) { Engine.CancelInvokes(this, methodName); }
 
         public void CancelInvoke() { Engine.CancelInvokes(this, null); }
-
-        public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
 
@@ -374,15 +369,11 @@ namespace UnityEngine
             return parentField == null ? local : parentField.TransformVector(local);
         }
 
-        public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-
         public Vector3 InverseTransformPoint(Vector3 p)
         {
             Vector3 q = parentField == null ? p : parentField.InverseTransformPoint(p);
             return Vector3.Scale(Inverse(localScl), Quaternion.Inverse(localRot) * (q - localPos));
         }
-
-        public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
         static Vector3 Inverse(Vector3 s)
         {
@@ -423,9 +414,6 @@ namespace UnityEngine
                 return t;
             }
         }
-
-        public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
 
         public Transform Find(string childName)
         {

@@ -108,8 +108,6 @@ namespace UnityEngine
         internal override void LocalBox(out Vector3 c, out Vector3 s) { c = center; s = Vector3.one * (radius * 2); }
     }
 
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
-
     public class Rigidbody : Component
     {
         public Vector3 velocity;
@@ -117,13 +115,10 @@ namespace UnityEngine
         public bool isKinematic;
         bool sleeping;
 
-        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
+        /// <summary>A force acting for one fixed step.</summary>
+        public void AddForce(Vector3 force)
         {
-            float dt = Time.fixedDeltaTime;
-            if (mode == ForceMode.Force) velocity += force * (dt / mass);
-            else if (mode == ForceMode.Acceleration) velocity += force * dt;
-            else if (mode == ForceMode.Impulse) velocity += force / mass;
-            else velocity += force;
+            velocity += force * (Time.fixedDeltaTime / mass);
             sleeping = false;
         }
 
@@ -133,11 +128,9 @@ namespace UnityEngine
             sleeping = true;
         }
 
-        public bool IsSleeping() { return sleeping && velocity == Vector3.zero; }
-
         internal void Integrate(float dt)
         {
-            if (isKinematic || IsSleeping() || !go.activeInHierarchy) return;
+            if (isKinematic || (sleeping && velocity == Vector3.zero) || !go.activeInHierarchy) return;
             sleeping = false;
             transform.position += velocity * dt;
         }

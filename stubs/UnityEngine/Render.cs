@@ -35,7 +35,7 @@ namespace UnityEngine
 
         public Shader shader;
         public Color color = Color.white;
-        public Vector2 mainTextureScale = Vector2.one;
+        public Vector2 mainTextureScale = new Vector2(1, 1);
         public Vector2 mainTextureOffset;
 
         public Material(Shader shader) { this.shader = shader; }
