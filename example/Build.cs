@@ -22,11 +22,6 @@ namespace Host
             return Obj(name, parent, new Vector3(x, y, z));
         }
 
-        public static T Add<T>(GameObject go) where T : Component
-        {
-            return go.AddComponent<T>();
-        }
-
         public static Material Mat(string name, Color color)
         {
             return new Material((Shader)null) { name = name, color = color };
@@ -69,14 +64,7 @@ namespace Host
             return b;
         }
 
-        /// <summary>A surface that takes touches and passes none on.</summary>
-        public static GameObject Blocker(string name, Transform parent, float z)
-        {
-            var go = Obj(name, parent, 0, 0, z);
-            Box(go, 18f, 10f);
-            return go;
-        }
-
+        /// <summary>The UI's orthographic camera, with the game's single-touch controller.</summary>
         public static Camera UICamera(string name)
         {
             var go = new GameObject(name);
@@ -87,6 +75,9 @@ namespace Host
             cam.orthographicSize = 5;
             cam.depth = 10;
             cam.cullingMask = cam.eventMask = 1 << UILayer;
+            var touch = go.AddComponent<STouchSCamController>();
+            touch.cam = cam;
+            touch.layerMask = 1 << UILayer;
             return cam;
         }
 

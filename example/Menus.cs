@@ -43,10 +43,7 @@ namespace Host
             loader.privacyPolicy = Privacy(root.transform);
 
             new GameObject("AdManager").AddComponent<AdManager>();
-            var cam = UICamera("UICamera");
-            var touch = cam.gameObject.AddComponent<STouchSCamController>();
-            touch.cam = cam;
-            touch.layerMask = 1 << UILayer;
+            UICamera("UICamera");
         }
 
         static PrivacyPolicy Privacy(Transform parent)
@@ -92,10 +89,6 @@ namespace Host
         public static void MainMenu()
         {
             var cam = UICamera("UICamera");
-            var touch = cam.gameObject.AddComponent<STouchSCamController>();
-            touch.cam = cam;
-            touch.layerMask = 1 << UILayer;
-
             AudioControl();
 
             var root = new GameObject("Menu") { layer = UILayer };
@@ -113,7 +106,7 @@ namespace Host
             Label("TrainingRaces", mainPane.transform, 0, 0.5f, "").gameObject.AddComponent<TrainingRaceCountDisplay>();
             menu.mainPane = mainPane;
 
-            menu.carSelectPane = CarPane(root.transform, menu);
+            menu.carSelectPane = CarPane(root.transform);
             menu.trackSelectPane = TrackPane(root.transform, menu);
             menu.optionsPage = OptionsPage(root.transform, menu, cam);
             menu.creditsPage = Page("CreditsPage", root.transform, 2);
@@ -197,7 +190,7 @@ namespace Host
             return overlay;
         }
 
-        static CarSelectPane CarPane(Transform parent, MenuController menu)
+        static CarSelectPane CarPane(Transform parent)
         {
             var go = Obj("CarSelectPane", parent, 0, 0, 5);
             go.SetActive(false);

@@ -38,9 +38,6 @@ namespace Host
 
             var cam = UICamera("UICamera");
             cam.transform.position = uiOrigin + new Vector3(0, 0, -10);
-            var single = cam.gameObject.AddComponent<STouchSCamController>();
-            single.cam = cam;
-            single.layerMask = 1 << UILayer;
             // Woken after the single-touch controller, so several fingers count at once.
             var multi = cam.gameObject.AddComponent<MTouchSCamController>();
             multi.cam = cam;
