@@ -104,6 +104,9 @@ namespace Tests
             Assert.True(AudioControl.instance.music.isPlaying);
             Play.Do("wait 0.4");
             Assert.False(AudioControl.instance.music.isPlaying);
+            Play.Do("wait 0.4");
+            Assert.True(Play.Shows("Dot1: ."));
+            Assert.Equal("Main", Application.loadedLevelName);
             Play.Do("wait 1");
             Assert.Equal("Canyon", Application.loadedLevelName);
             Assert.True(Global.raceData.trackInfo.reversed);
@@ -116,7 +119,7 @@ namespace Tests
             if (Sandbox.Run(this)) return;
             Play.ToMenu();
             PlayerData.trainingRaces = 0;
-            Play.Do("tap Play", "tap Select", "tap TrackDesertSolo", "tap Race", "wait 1.5");
+            Play.Do("tap Play", "tap Select", "tap TrackDesertSolo", "tap Race", "wait 2");
             Assert.Equal("Desert", Application.loadedLevelName);
             Assert.Single(GameController.instance.cars);
         }

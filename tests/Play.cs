@@ -29,7 +29,7 @@ namespace Tests
         public static void ToMenu(bool debug = false)
         {
             Sandbox.Boot(debug);
-            Do("wait 1", "tap Accept", "wait 8");
+            Do("wait 1.5", "tap Accept", "wait 8");
             Assert.Equal("Main", Application.loadedLevelName);
         }
 

@@ -190,7 +190,7 @@ namespace Tests
 
             var before = Global.raceData.carInfos.Select(c => c.name).ToArray();
             Control.RaceFinished(0);
-            Play.Do("tap RaceAgain", "wait 1");
+            Play.Do("tap RaceAgain", "wait 2");
             Assert.NotEqual(before, Global.raceData.carInfos.Select(c => c.name));
             Assert.Equal("Monza", Application.loadedLevelName);
             Assert.False(Control.ui.raceFinishedOverlay.gameObject.activeSelf);

@@ -14,9 +14,10 @@ namespace Tests
             if (Sandbox.Run(this)) return;
             Sandbox.Boot();
             Transform bar = Object.FindObjectOfType<LoadingBar>().tf;
-            float start = bar.localScale.x;
+            Play.Do("wait 0.5");
+            Assert.InRange(bar.localScale.x / 12, 0.4f, 0.55f);
             Play.Do("wait 1", "net off");
-            Assert.True(bar.localScale.x > start);
+            Assert.InRange(bar.localScale.x / 12, 0.7f, 0.8f);
             Assert.Contains("touch: SeeDetails, Accept", Play.Screen());
 
             Play.Do("tap SeeDetails", "wait 0.5");
@@ -35,7 +36,7 @@ namespace Tests
 
             // A later start: the loader comes again, and the accepted notice closes itself.
             Application.LoadLevel("Loader");
-            Play.Do("wait 1");
+            Play.Do("wait 1.5");
             Assert.False(Play.Shows("Accept"));
         }
     }

@@ -11,7 +11,7 @@ namespace Tests
         {
             if (Sandbox.Run(this)) return;
             Play.ToMenu();
-            Play.Do("tap Play", "wait 1.5");
+            Play.Do("tap Play", "wait 2");
             var control = GameController.instance;
             Assert.Equal("MonzaTutorial(Clone)", control.track.name);
             Assert.Single(control.cars);
@@ -39,7 +39,7 @@ namespace Tests
             Play.Drive();
             Assert.Equal(0, PlayerData.trainingRaces);
             Assert.True(Play.Shows("RaceAgain: continue"));
-            Play.Do("tap RaceAgain", "wait 1");
+            Play.Do("tap RaceAgain", "wait 2");
             Assert.Equal("Main", Application.loadedLevelName);
             Assert.True(Play.Shows("TrainingDone"));
             Play.Do("tap LoadingOverlay", "wait 0.5");

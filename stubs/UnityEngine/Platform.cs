@@ -51,7 +51,7 @@ namespace UnityEngine
 
     public sealed class AsyncOperation : YieldInstruction
     {
-        internal int framesLeft = 4;
+        internal int framesLeft = 60;
         internal string scene;
         public bool isDone { get; internal set; }
         public float progress { get; internal set; }
@@ -228,7 +228,7 @@ namespace UnityEngine.SceneManagement
             var op = pending;
             if (op.framesLeft-- > 0)
             {
-                op.progress = Math.Min(0.9f, op.progress + 0.25f);
+                op.progress = Math.Min(0.9f, op.progress + 0.9f / 60);
                 return;
             }
             pending = null;
