@@ -9,8 +9,6 @@ namespace Host
     /// standard input, one a line.</summary>
     public static class Game
     {
-        public static readonly string[] Scenes = { "Loader", "Main", "Monza", "Canyon", "Country", "Desert" };
-
         public static void Setup(string dataDirectory, int seed, bool debug)
         {
             Application.persistentDataPath = dataDirectory;

@@ -43,7 +43,13 @@ namespace Tests
             Global.raceData.trackInfo = new TrackInfo(track, reversed, true);
             Global.raceData.trackInfo.additionalParam = param;
             if (equal) Global.raceData.EqualizeOpponents();
-            Application.LoadLevel(track.ToString());
+            Load(track.ToString());
+        }
+
+        /// <summary>Loads a scene at once, as the game's own synchronous loads do, and wakes it.</summary>
+        public static void Load(string scene)
+        {
+            Application.LoadLevel(scene);
             Engine.Step();
             Engine.Step();
         }

@@ -53,9 +53,7 @@ namespace Tests
                 if (reversed)
                 {
                     Global.raceData.trackInfo.reversed = true;
-                    Application.LoadLevel("Monza");
-                    Engine.Step();
-                    Engine.Step();
+                    Play.Load("Monza");
                 }
                 else Play.Race(TrackInfo.Track.Monza);
                 HoldCars();
@@ -100,9 +98,7 @@ namespace Tests
             foreach (int param in new[] { 3, 4 })
             {
                 Global.raceData.trackInfo.additionalParam = param;
-                Application.LoadLevel("Desert");
-                Engine.Step();
-                Engine.Step();
+                Play.Load("Desert");
                 if (param == 3)
                     Assert.Equal(new[] { 2, 3, 12, 11, 10, 18, 7, 6, 16, 15, 1 }.Select(k => Host.Desert.Checkpoint(k)), Track.checkpoints.Select(c => c.transform.position));
                 else

@@ -78,7 +78,7 @@ namespace MIVEFEN.MoPubLib
 
 		public static bool IsConnected()
 		{
-			return Application.internetReachability != NetworkReachability.NotReachable;
+			return Device.IsConnected();
 		}
 
 		/// <summary>

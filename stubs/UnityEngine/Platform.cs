@@ -51,7 +51,9 @@ namespace UnityEngine
 
     public sealed class AsyncOperation : YieldInstruction
     {
-        internal int framesLeft = 60;
+        /// <summary>An asynchronous load takes about a second at the host's 60 frames a second.</summary>
+        internal const int LoadFrames = 60;
+        internal int framesLeft = LoadFrames;
         internal string scene;
         public bool isDone { get; internal set; }
         public float progress { get; internal set; }
@@ -228,7 +230,7 @@ namespace UnityEngine.SceneManagement
             var op = pending;
             if (op.framesLeft-- > 0)
             {
-                op.progress = Math.Min(0.9f, op.progress + 0.9f / 60);
+                op.progress = Math.Min(0.9f, op.progress + 0.9f / AsyncOperation.LoadFrames);
                 return;
             }
             pending = null;
