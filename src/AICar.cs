@@ -211,10 +211,14 @@ public class AICar : MonoBehaviour
 			// The nearest-point search in non-desert tracks indexes path_objs, which includes
 			// pathGroup itself. Its indices can therefore differ from those in path.
 			currentPathObj = GetNearestPointIndex() + 1;
+			if (currentPathObj >= path.Length)
+				currentPathObj = 2;
 		}
 		else
 		{
 			currentPathObj = GetNearestPointIndex() - 1;
+			if (currentPathObj < 1)
+				currentPathObj += path.Length - 1;
 		}
 
 		// Until the first waypoint is reached, the car takes the limit of the first triple
@@ -356,6 +360,8 @@ public class AICar : MonoBehaviour
 	{
 		GameObject temp = new GameObject ("tmp");
 		print ("Temp is " + temp);
+		// The variable only holds waypoints while swapping, so the placeholder object goes.
+		Destroy(temp);
 		// This is an O(n²) exchange sort by GameObject name, and null entries are skipped during
 		// comparison.
 		for (int i = 0; i < path.Length; ++i)
@@ -651,6 +657,12 @@ public class AICar : MonoBehaviour
 		}
 		else
 			currentPathObj  = currentPathObj - 2;
+
+		// Past either end of the path the index wraps as GetSteer's advance does.
+		if (currentPathObj < 1)
+			currentPathObj += path.Length - 1;
+		else if (currentPathObj >= path.Length || path[currentPathObj] == null)
+			currentPathObj = 2;
 	}
 
 	void StartStuckCheck()
@@ -826,13 +838,13 @@ public class AICar : MonoBehaviour
 
 				if (isLeft == true)
 				{
-					// Avoidance steering fades as speed nears the section limit minus 50. For
-					// example, at 100 km/h with a 250 limit, 0.2 * (1 - 100 / 200) = 0.1.
-					newSteerNormalize = -aggressionTurnFactor * (1f- (dt.velo * 2 * 3.6f) / (currMaxSpeed - 50f));
+					// Avoidance steering fades as speed nears the section limit minus 50, and stops
+					// there. For example, at 100 km/h with a 250 limit, 0.2 * (1 - 100 / 200) = 0.1.
+					newSteerNormalize = -aggressionTurnFactor * Mathf.Max(0f, 1f- (dt.velo * 2 * 3.6f) / (currMaxSpeed - 50f));
 				}
 				else
 				{
-					newSteerNormalize = aggressionTurnFactor * (1f - (dt.velo * 2 * 3.6f) / (currMaxSpeed - 50f));
+					newSteerNormalize = aggressionTurnFactor * Mathf.Max(0f, 1f - (dt.velo * 2 * 3.6f) / (currMaxSpeed - 50f));
 				}
 			}
 		}
@@ -863,9 +875,10 @@ public class AICar : MonoBehaviour
 			if(!Global.isCurrTrackReversed)
 			{
 				currentPathObj++;
-				if (currentPathObj >= path.Length)
+				if (currentPathObj >= path.Length || path[currentPathObj] == null)
 				{
-					// After a lap, the index wraps to 2 rather than 0.
+					// After a lap, or onto the null slots left at the end of a desert path, the
+					// index wraps to 2 rather than 0.
 					currentPathObj = 2;
 				}
 			}

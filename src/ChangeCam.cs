@@ -35,9 +35,9 @@ public class ChangeCam : MonoBehaviour {
 		{
 			cnt--;
 			
-			// Wraps around: "<" from car 0 goes to the last car, and ">" from the last car goes to
-			// car 0.
-			if (cnt < 0)
+			// Wraps around: "<" from car 0, or from a car a previous scene had beyond this one's,
+			// goes to the last car, and ">" from the last car goes to car 0.
+			if (cnt < 0 || cnt > (gameController.cars.Length-1))
 			{
 				cnt = gameController.cars.Length-1;
 			}
@@ -71,8 +71,8 @@ public class ChangeCam : MonoBehaviour {
 		}
 
 
-		// Reads carTransforms[0] to [3] directly, so OnGUI needs at least four cars. Each call
-		// refills the field from trigCnt, so typed edits are overwritten.
+		// Shows a field for each of the first four cars there are. Each call refills the field
+		// from trigCnt, so typed edits are overwritten.
 		if (carTransforms[0].gameObject.GetComponent<AfterRestartCheck>() != null)
 		{
 		trigCntCar0 = carTransforms[0].gameObject.GetComponent<AfterRestartCheck>().trigCnt.ToString();
@@ -80,19 +80,19 @@ public class ChangeCam : MonoBehaviour {
 		}
 
 
-		if (carTransforms[1].gameObject.GetComponent<AfterRestartCheck>() != null)
+		if (carTransforms.Length > 1 && carTransforms[1].gameObject.GetComponent<AfterRestartCheck>() != null)
 		{
 		trigCntCar1 = carTransforms[1].gameObject.GetComponent<AfterRestartCheck>().trigCnt.ToString();
 		trigCntCar1 = GUI.TextField(new Rect(10, 30, 100, 20), trigCntCar1, 25);
 		}
 
-		if (carTransforms[2].gameObject.GetComponent<AfterRestartCheck>() != null)
+		if (carTransforms.Length > 2 && carTransforms[2].gameObject.GetComponent<AfterRestartCheck>() != null)
 		{
 		trigCntCar2 = carTransforms[2].gameObject.GetComponent<AfterRestartCheck>().trigCnt.ToString();
 		trigCntCar2 = GUI.TextField(new Rect(10, 50, 100, 20), trigCntCar2, 25);
 		}
 
-		if (carTransforms[3].gameObject.GetComponent<AfterRestartCheck>() != null)
+		if (carTransforms.Length > 3 && carTransforms[3].gameObject.GetComponent<AfterRestartCheck>() != null)
 		{
 		trigCntCar3 = carTransforms[3].gameObject.GetComponent<AfterRestartCheck>().trigCnt.ToString();
 		trigCntCar3 = GUI.TextField(new Rect(10, 70, 100, 20), trigCntCar3, 25);

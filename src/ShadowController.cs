@@ -16,9 +16,14 @@ public class ShadowController : MonoBehaviour
     void Start()
     {
         // The shadow is spawned without a parent, so it doesn't follow the car's pitch and roll.
-        // Update copies the position and yaw by hand.
+        // Update copies the position and yaw by hand, and it goes with the car.
         shadow = Instantiate(Resources.Load("Common/Prefabs/Shadow")) as GameObject;
         SetScale();
+    }
+
+    void OnDestroy()
+    {
+        Destroy(shadow);
     }
 
     private void SetScale()

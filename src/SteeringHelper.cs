@@ -25,7 +25,7 @@ public class SteeringHelper : MonoBehaviour {
 
 	private void FixedUpdate()
 	{
-		if (carControl.steerInput < steerInputLimit && carControl.throttleInput > 0)
+		if (Mathf.Abs(carControl.steerInput) < steerInputLimit && carControl.throttleInput > 0)
 		{
 			float trackAngle = trackControl.GetTrackAngleForPlayer();
 			
@@ -33,7 +33,7 @@ public class SteeringHelper : MonoBehaviour {
 
 			// Only small deviations within maxAngle are corrected, so a car turned well away from
 			// the track is left alone.
-			if (Mathf.Abs(angles.y - trackAngle) < maxAngle)
+			if (Mathf.Abs(Mathf.DeltaAngle(angles.y, trackAngle)) < maxAngle)
 			{
 				// Each physics step closes correctionSpeed of the remaining gap.
 				angles.y = Mathf.LerpAngle(angles.y, trackAngle, correctionSpeed);

@@ -179,7 +179,7 @@ public class TrackController : MonoBehaviour {
 			var buoy = carsBuoys[carID];
 			var otherBuoy = carsBuoys[k];
 
-			if (progress.currentLap > playerProgress.currentLap || progress.finished 
+			if (progress.currentLap > playerProgress.currentLap || progress.finished && k != carID
 				|| (progress.currentLap == playerProgress.currentLap 
 					&& (isReverse && buoy < startBuoy && (otherBuoy < buoy || otherBuoy > startBuoy)
 						|| isReverse && buoy > startBuoy && otherBuoy < buoy && otherBuoy > startBuoy
@@ -246,8 +246,8 @@ public class TrackController : MonoBehaviour {
 				LapFinished(carID, progress);
 			}
 			// After a lap, currentCheckpointNum is 0, so this lights checkpoint 1 rather than
-			// checkpoint 0.
-			ToggleCheckpoint(carID, progress.currentCheckpointNum+1, true);
+			// checkpoint 0. When every checkpoint counts, the last one is followed by checkpoint 0.
+			ToggleCheckpoint(carID, (progress.currentCheckpointNum+1) % checkpoints.Length, true);
 		}
 		else {	// we skipped some checkpoints
 			if (progress.lastPassedCheckpointNum == -1) {

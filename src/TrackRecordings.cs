@@ -42,7 +42,7 @@ public class TrackRecordings : MonoBehaviour
                 records = vice;
                 break;
         }
-        if (records == null)
+        if (records == null || records.Length == 0)
             return String.Empty;
 
         return GetRandomNotUsed(records).text;

@@ -75,6 +75,10 @@ namespace Tests
             Play.Player.transform.rotation = buoy.rotation * Quaternion.Euler(0, 4, 0);
             Play.Do("wait 0.5");
             Assert.True(Mathf.Abs(Mathf.DeltaAngle(Control.track.GetTrackAngleForPlayer(), Play.Player.transform.eulerAngles.y)) < 2);
+            // A slight left turn that the player steers is not pulled back.
+            Play.Do("tilt -0.03", "wait 1");
+            float left = Mathf.DeltaAngle(Control.track.GetTrackAngleForPlayer(), Play.Player.transform.eulerAngles.y);
+            Assert.True(left < -8, "left " + left);
         }
 
         [Fact]

@@ -62,6 +62,10 @@ namespace Tests
             Assert.True(builtin.enabled);
             Play.Do("wait 3");
             Assert.True(builtin.transform.position.x > 30);
+            RecordingManager.instance.monzaNormalRecordings.vice = new TextAsset[0];
+            var none = Ghost(CarModel.Vice);
+            none.PlayFromBuiltin();
+            Assert.False(none.enabled, "an empty set has nothing to play");
         }
     }
 }

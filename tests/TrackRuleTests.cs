@@ -33,6 +33,8 @@ namespace Tests
             Assert.True(p[1].finished);
             foreach (int num in Enumerable.Range(1, 7)) Track.CheckpointPassed(1, num);
             Assert.Equal(new[] { GameController.instance.cars[1].playerName, "", "", "" }, GameController.instance.ui.raceFinishedOverlay.places.Select(r => r.nameDisplay.text));
+            Play.Do("wait 0.1");
+            Assert.Equal(1, p[1].currentPosition);
 
             Track.CheckpointPassed(3, 7);
             Track.CheckpointPassed(3, 6);
@@ -42,6 +44,11 @@ namespace Tests
             Track.CheckpointPassed(0, 6);
             Play.Do("wait 0.3");
             Assert.True(sign.enabled);
+
+            // With every checkpoint counted, the last one is followed by the first again.
+            Track.checkpointCount = Track.checkpoints.Length;
+            foreach (int num in Enumerable.Range(0, 8).Concat(new[] { 0 })) Track.CheckpointPassed(0, num);
+            Assert.Equal(1, p[0].currentLap);
         }
 
         [Fact]
@@ -86,6 +93,46 @@ namespace Tests
             float skill = ai.GetComponent<AICar>().aiSkillModifierPercent / 100f;
             int slow = (int)(120 * skill), fast = (int)(200 * skill);
             Assert.Equal(new[] { slow, fast, slow, fast }, limits.Take(4));
+        }
+
+        [Fact]
+        public void OpponentStartingOrBackingOutAtThePathsEndWrapsOntoIt()
+        {
+            if (Sandbox.Run(this)) return;
+            foreach (bool reversed in new[] { false, true })
+            {
+                Play.Race(TrackInfo.Track.Monza, reversed);
+                var prefab = (GameObject)(reversed ? GameController.instance.reverseTrackPrefab : GameController.instance.normalTrackPrefab);
+                var points = prefab.transform.Find("TrackPoints").GetComponentsInChildren<Transform>();
+                // Forward the path ends at its last point; in reverse at the group, its first.
+                prefab.GetComponent<TrackController>().startLocations[1].position = reversed ? points[0].position : points.Last().position;
+                Play.Load("Monza");
+                var ai = GameController.instance.cars[1];
+                Vector3 start = ai.transform.position;
+                ai.GetComponent<CarController>().Toggle(false);
+                for (int frame = 0; frame < 600 && ai.GetComponent<AICar>().newBrakeVal < 1; frame++) Engine.Step();
+                ai.GetComponent<CarController>().Toggle(true);
+                Play.Do("wait 8");
+                Assert.True((ai.transform.position - start).magnitude > 30);
+            }
+        }
+
+        [Fact]
+        public void OpponentAtItsLimitLessFiftyOrAboveNoLongerSwervesFromARival()
+        {
+            if (Sandbox.Run(this)) return;
+            AISpeedLimits.blazeMonzaNormal = new[] { 0, 1000, 300 };
+            Play.Race(TrackInfo.Track.Monza, opponents: 2, car: CarModel.Blaze, equal: true);
+            var ai = GameController.instance.cars[1].GetComponent<AICar>();
+            var rival = GameController.instance.cars[2];
+            // Past the start, when rivals are first swerved from, at full speed.
+            Play.Do("wait 17");
+            Assert.True(ai.dt.velo * 7.2f > (int)(300 * ai.aiSkillModifierPercent / 100f) - 50);
+            rival.GetComponent<CarController>().Toggle(false);
+            rival.transform.position = ai.transform.position + ai.transform.forward * 20;
+            rival.transform.rotation = ai.transform.rotation;
+            Engine.Step();
+            Assert.Equal(0f, ai.newSteerNormalize, 3);
         }
 
         [Fact]
