@@ -90,6 +90,11 @@ public class AdManager : AdManagerBase<AdManager>
 		RewardedVideoReceivedRewardEvent -= onRewardVideoReceivedReward;
 	}
 
+	void OnDestroy()
+	{
+		PlayerData.PremiumUnlockedEvent -= AdsDisabled;
+	}
+
 	public void onRewardVideoReceivedReward() 
 	{
 		

@@ -182,7 +182,7 @@ public static class AdMobUniversal
 			return AdMobAndroidAd.SmartBannerPortrait;
 
 		case AdMobAdType.SmartBannerLandscape:
-			return AdMobAndroidAd.SmartBannerPortrait;
+			return AdMobAndroidAd.SmartBannerLandscape;
 
 		default:
 			return AdMobAndroidAd.Phone320x50;

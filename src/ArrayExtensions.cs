@@ -24,7 +24,7 @@ public static class ArrayExtensions
 	{
 		for( int i=array.Length-1;i>0;--i )
 		{
-			int j = UnityEngine.Random.Range(0,i);
+			int j = UnityEngine.Random.Range(0,i+1);
 			T a = array[i];
 			array[i] = array[j];
 			array[j] = a;

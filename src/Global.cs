@@ -38,8 +38,8 @@ public class CarInfo
 	public static CarInfo GetRandomUpToMidTier()
 	{
 		CarModel model = CarModel.Tsunami;
-		// The exclusive upper bound gives randomNum from 1 to 12.
-		int randomNum = Random.Range(1, 13);
+		// The exclusive upper bound gives randomNum from 0 to 12.
+		int randomNum = Random.Range(0, 13);
 
 		switch ( randomNum )
 		{
@@ -306,7 +306,8 @@ public static class PlayerData
 	public static void SetNick(string newNick)
 	{
 		//That's simple. Just setter. MonoBehaviours will use a lot of this setter (InputField text usually).
-		name = newNick;
+		// The field separator is left out, so the saved record keeps its fields.
+		name = newNick.Replace(";", "");
 		// Every nick change is written at once.
 		Save();
 	}
@@ -721,9 +722,9 @@ public class RaceData
 				carInfos[placeArray[1]] = CarInfo.GetRandomUpToMidTier();
 			}
 		}
-		if (carInfos.Length > 3)
+		for (int i = 2; i < placeArray.Length; i++)
 		{
-			carInfos[placeArray[2]] = CarInfo.GetRandomUpToMidTier();
+			carInfos[placeArray[i]] = CarInfo.GetRandomUpToMidTier();
 		}
 	}
 

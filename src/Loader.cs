@@ -106,6 +106,7 @@ public class Loader : MonoBehaviour, IEscapeBackable
 
 		// The menu takes over the back button once the loader is gone.
 		EscapeButtonHandler.Deregister(this);
+		PrivacyPolicy.onClosed -= onClosed;
 		EscapeButtonHandler.Register(MenuController.instance);
 		
 	}

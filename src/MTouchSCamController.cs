@@ -79,8 +79,8 @@ public class MTouchSCamController : MonoBehaviour
                         if (touchedObject)
                         {
                             touchedObject.OnTouchDown(touch.position);
-                            // Add throws if this finger id is still tracked.
-                            touchedObjects.Add(touch.fingerId, touchedObject);
+                            // A finger id still tracked from a touch that never ended is replaced.
+                            touchedObjects[touch.fingerId] = touchedObject;
                         }
                     }
                     break;

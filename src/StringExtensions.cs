@@ -65,6 +65,7 @@ public static class StringExtensions
                 // With no space in the window, a hyphen and newline are inserted before the
                 // window's last character.
                 stringToFitBuilder.Insert(lastBreakIndex+fitLength-1, "-\n");
+                stringLength += 2;
                 lastBreakIndex += fitLength;
             }
 

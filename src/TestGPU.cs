@@ -8,6 +8,11 @@ public class TestGPU : MonoBehaviour
     public Material faultyGpuMaterial;
     public Transform chickenFeathers;
 
+    private void Start()
+    {
+        CheckGPU();
+    }
+
     private void CheckGPU()
     {
         // The result stays in the public faultyGPU. The material is swapped only when both

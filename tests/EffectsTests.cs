@@ -43,6 +43,15 @@ namespace Tests
             car.position -= Vector3.up * 3;
             Play.Do("wait 0.5");
             Assert.True(shadow.gameObject.activeSelf);
+
+            // On the GPU that clips them, the feathers take the replacement material.
+            SystemInfo.graphicsDeviceName = "Adreno (TM) 205";
+            var gpu = new GameObject("Chicken").AddComponent<TestGPU>();
+            gpu.chickenFeathers = gpu.transform;
+            gpu.faultyGpuMaterial = new Material(Shader.Find("Diffuse"));
+            gpu.gameObject.AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Diffuse"));
+            Play.Do("wait 0.1");
+            Assert.Same(gpu.faultyGpuMaterial, gpu.GetComponent<Renderer>().materials[0]);
         }
 
         [Fact]

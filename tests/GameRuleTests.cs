@@ -42,7 +42,7 @@ namespace Tests
         {
             if (Sandbox.Run(this)) return;
             NameManager.Init();
-            var outside = new[] { CarModel.Bullet, CarModel.AudiR10_1, CarModel.AudiR10_2 };
+            var outside = new[] { CarModel.AudiR10_1, CarModel.AudiR10_2 };
             for (int i = 0; i < 100; i++)
             {
                 var tsunami = new RaceData(new CarInfo(CarModel.Tsunami, 0), 3).carInfos;
@@ -51,6 +51,7 @@ namespace Tests
                 Assert.True(new RaceData(new CarInfo(CarModel.Vice, 0), 3).carInfos.Skip(1).Count(c => outside.Contains(c.model)) <= 1);
             }
             Assert.Contains(Enumerable.Range(0, 200), i => new RaceData(new CarInfo(CarModel.R18, 0), 3).carInfos.Count(c => outside.Contains(c.model)) == 2);
+            Assert.All(new RaceData(new CarInfo(CarModel.Vice, 0), 5).carInfos.Skip(1), c => Assert.False(string.IsNullOrEmpty(c.name)));
 
             Play.ToMenu();
             PlayerData.trainingRaces = 0;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text;
 using UnityEngine;
 using Xunit;
@@ -95,6 +96,7 @@ namespace Tests
             Assert.Equal(new[] { 5 }, list);
             Assert.Throws<ArgumentOutOfRangeException>(() => list.Pop(-1));
             Assert.Null(new string[0].GetRandom());
+            Assert.Contains(Enumerable.Range(0, 20), i => new[] { 0, 1 }.Shuffle()[0] == 0);
             Assert.Equal("{}", new int[0].ToPrintableString());
             var flat = new Dictionary<string, object> { ["a"] = 1 };
             Assert.Equal("Invalid dictionary path specified", Assert.Throws<Exception>(() => flat.GetFromPath<int>("a\\b")).Message);

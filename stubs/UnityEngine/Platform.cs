@@ -195,6 +195,7 @@ namespace UnityEngine
         public float progress { get { return isDone ? 1f : 0f; } }
         public string error { get { return isDone ? "No network: this stand-in reaches no outside host" : null; } }
         public string text { get { return ""; } }
+        public void Dispose() { }
     }
 }
 

@@ -229,6 +229,7 @@ namespace MIVEFEN.Other.Info
             else {
                 callback(www.text, false);
             }
+            www.Dispose();
         }
 	
         /// <summary>
