@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>J15: the Desert's checkpoint groups, arrow, counter and opponents' extra points.</summary>
+    /// <summary>The Desert's checkpoint groups, arrow, counter and opponents' extra points.</summary>
     public class DesertTests
     {
         [Fact]

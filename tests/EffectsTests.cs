@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>J19: the scenes' effects; J20: the debug panels.</summary>
+    /// <summary>The scenes' effects and the debug panels.</summary>
     public class EffectsTests
     {
         [Fact]

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>J18 (opponent names) and the rules of race data, the back key and the ads.</summary>
+    /// <summary>Opponent names and the rules of race data, the back key and the ads.</summary>
     public class GameRuleTests
     {
         [Fact]

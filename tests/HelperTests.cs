@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>J21: the helper libraries' public calls, and their edge cases.</summary>
+    /// <summary>The helper libraries' public calls, and their edge cases.</summary>
     public class HelperTests
     {
         [Flags]

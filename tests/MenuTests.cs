@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>J2 to J7 in the menu.</summary>
+    /// <summary>What the menu does.</summary>
     public class MenuTests
     {
         [Fact]

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>J7 (at the finish) and J8 to J13: a race from its start to its results.</summary>
+    /// <summary>A race from its start to its results.</summary>
     public class RaceTests
     {
         static GameController Control { get { return GameController.instance; } }

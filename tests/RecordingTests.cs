@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>J16: ghost recordings through the public calls.</summary>
+    /// <summary>Ghost recordings through the public calls.</summary>
     public class RecordingTests
     {
         static RecordingPlayer Ghost(CarModel model)

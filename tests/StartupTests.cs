@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>J1: loading bar, privacy notice, entry ad, then the menu with the banner.</summary>
+    /// <summary>Loading bar, privacy notice, entry ad, then the menu with the banner.</summary>
     public class StartupTests
     {
         [Fact]

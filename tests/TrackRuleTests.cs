@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>The rules the race jobs rest on: checkpoints, places, finishing, AI sections,
+    /// <summary>The rules a race rests on: checkpoints, places, finishing, AI sections,
     /// Desert groups and the race clock's format.</summary>
     public class TrackRuleTests
     {

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>J14: the first race is a training race.</summary>
+    /// <summary>The first race is a training race.</summary>
     public class TrainingTests
     {
         [Fact]
