@@ -748,7 +748,7 @@ public class AICar : MonoBehaviour
 	//steering
 	void GetSteer(bool isObstacle, bool isLeft,bool isSideCollision )
 	{
-		float tmp = 0f;
+		float lateralOffset = 0f;
 
 		float currSpeed = dt.velo * 2f * 3.6f;
 
@@ -774,10 +774,10 @@ public class AICar : MonoBehaviour
 
 		if (carNo == ChangeCam.cnt)
 		{
-			tmp = helpTrackPosObj.transform.localPosition.x - newWayPoint.transform.localPosition.x;
+			lateralOffset = helpTrackPosObj.transform.localPosition.x - newWayPoint.transform.localPosition.x;
 		}
 
-		float angle = 0f;
+		float sideShift = 0f;
 
 		if (isObstacle == true)
 		{
@@ -788,10 +788,10 @@ public class AICar : MonoBehaviour
 		{
 			// While avoiding, the target is shifted 2.5 units to one side, or -3 units toward the
 			// other when isLeft. The shift is held for 3 seconds through SetBack.
-			angle = 2.5f;
+			sideShift = 2.5f;
 			if (isLeft == true)
 			{
-				angle = -3f;
+				sideShift = -3f;
 			}
 
 			if (setNewInvoked == false)
@@ -801,7 +801,7 @@ public class AICar : MonoBehaviour
 			}
 		}
 
-		newWayPoint.transform.localPosition = new Vector3(angle, 0, 0);
+		newWayPoint.transform.localPosition = new Vector3(sideShift, 0, 0);
 		newWayPoint.transform.localRotation = Quaternion.Euler(Vector3.zero);
 		newWayPoint.transform.localScale = new Vector3(1, 1, 1);
 
@@ -849,9 +849,9 @@ public class AICar : MonoBehaviour
 			}
 		}
 
-		// When far off the line at above 100 km/h, the car steers straight at the waypoint. tmp is
-		// only computed for the car the camera follows.
-		if (tmp > 2.3f && currSpeed > 100f)
+		// When far off the line at above 100 km/h, the car steers straight at the waypoint.
+		// lateralOffset is only computed for the car the camera follows.
+		if (lateralOffset > 2.3f && currSpeed > 100f)
 		{
 			newSteerNormalize = heading.x / heading.magnitude;
 		}
@@ -934,9 +934,9 @@ public class AICar : MonoBehaviour
 
 		int newMaxSpeed;
 
-		int speed = limitPosIndex + (3 * (currLimitIndex - 1));
+		int speedLimitPos = limitPosIndex + (3 * (currLimitIndex - 1));
 
-		newMaxSpeed =  (int)(speedLimitsArray[speed] * aiSkillModifier);
+		newMaxSpeed =  (int)(speedLimitsArray[speedLimitPos] * aiSkillModifier);
 
 		if (isSlow == true)
 		{

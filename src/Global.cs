@@ -521,9 +521,9 @@ public static class PlayerStats
 	{
         bool ownsOneOfEveryTrack = true;
 		
-        foreach(int test in timesRacedOnTracks)
+        foreach(int timesRaced in timesRacedOnTracks)
 		{
-            if(test == 0)
+            if(timesRaced == 0)
 			{
                 ownsOneOfEveryTrack = false;
 			}

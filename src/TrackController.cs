@@ -354,9 +354,9 @@ public class TrackController : MonoBehaviour {
 
 	public bool HasPlayerDoneEqualLaps () {
 		// Laps not yet driven are 0 in lapTimes, so this is meant for after the race.
-		var maxLaps = Mathf.Max(playerProgresses[0].lapTimes);
-		var minLaps = Mathf.Min(playerProgresses[0].lapTimes);
-		return (maxLaps - minLaps) < 3f;
+		var maxLapTime = Mathf.Max(playerProgresses[0].lapTimes);
+		var minLapTime = Mathf.Min(playerProgresses[0].lapTimes);
+		return (maxLapTime - minLapTime) < 3f;
 	}
 
 	/// <summary>
