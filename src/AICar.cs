@@ -705,10 +705,7 @@ public class AICar : MonoBehaviour
 
 	float OponentHorizontalDif(RaycastHit oponentHit)
 	{
-		float difHor = 0;
-
-		difHor = oponentHit.transform.position.z - transform.position.z;
-		return difHor;
+		return oponentHit.transform.position.z - transform.position.z;
 	}
 
 	bool IsOponentFaster(RaycastHit oponentHit)

@@ -130,9 +130,7 @@ public static class AdMobUniversal
 
 		// Diagonal in inches, e.g. 1920x1080 at 320 dpi gives sqrt(6² + 3.375²) ≈ 6.88, which
 		// passes the 6-inch test.
-		float screenInch = Mathf.Sqrt( Mathf.Pow( dx, 2 ) + Mathf.Pow( dy, 2 ) );
-
-		return screenInch;
+		return Mathf.Sqrt( Mathf.Pow( dx, 2 ) + Mathf.Pow( dy, 2 ) );
 	}
 
 	private static bool CanFitTabletBanner()

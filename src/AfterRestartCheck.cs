@@ -27,7 +27,7 @@ public class AfterRestartCheck : MonoBehaviour {
 
 	void Awake()
 {
-		col = (BoxCollider) gameObject.AddComponent<BoxCollider>();
+		col = gameObject.AddComponent<BoxCollider>();
 		col.isTrigger = true;
 		// The trigger box is 3 wide, 1 high and 6 long, raised 0.2, and is used only to detect
 		// overlap with other cars.

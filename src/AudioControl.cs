@@ -83,7 +83,7 @@ public class AudioControl : MonoBehaviour
 
     public void StopMusic()
     {
-        MonoBehExtensions.StartCoroutine(this, MusicStopper);
+        this.StartCoroutine(MusicStopper);
     }
     
     private IEnumerator MusicStopper()

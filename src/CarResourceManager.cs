@@ -71,7 +71,7 @@ public class CarResourceManager : MonoBehaviour
 		Car car = ((GameObject)Instantiate(prefab)).GetComponent<Car>();
 		car.Init(carID, carInfo.name);
 
-		Material bodyMat = (Material)(Instantiate(baseBodyMat));
+		Material bodyMat = Instantiate(baseBodyMat);
 		// The Mustang uses its own shared material rather than a copy, so its skin index is not
 		// used for the body.
 		if (carInfo.model == CarModel.FordMustangGT)
@@ -88,7 +88,7 @@ public class CarResourceManager : MonoBehaviour
 			bodyMat.SetTexture("_Cube", canyonCubemap);
 
 
-		Material wheelMat = (Material)(Instantiate(baseWheelMat));
+		Material wheelMat = Instantiate(baseWheelMat);
 		wheelMat.mainTexture = resourcesPack.skins[carInfo.skin];
 
 		foreach (MeshRenderer renderer in car.GetComponentsInChildren<MeshRenderer>())

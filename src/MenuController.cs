@@ -92,8 +92,7 @@ public class MenuController : MonoBehaviour, IEscapeBackable {
     public void ControlsChosen() {
         if (PlayerData.trainingRaces > 0) {
             isTrialRace = true;
-            RaceData dtrial = new RaceData(new CarInfo(CarModel.Porsche911GT3, 1), 0);
-            Global.raceData = dtrial;
+            Global.raceData = new RaceData(new CarInfo(CarModel.Porsche911GT3, 1), 0);
             Global.raceData.trackInfo = new TrackInfo(TrackInfo.Track.Monza, false, true);
             StartLoadingGame();
         }

@@ -18,7 +18,7 @@ public class RaceFinishedPlace : MonoBehaviour {
 		this.bestLapTime	= bestLapTime;
 
 		// The player's row is drawn in playerColor across all three labels.
-		var c = nameDisplay.color = timeDisplay.color = placeDisplay.color = isPlayer ? playerColor : Color.white;
+		nameDisplay.color = timeDisplay.color = placeDisplay.color = isPlayer ? playerColor : Color.white;
 		var sb = new StringBuilder();
 		// Names over 10 characters are cut to 8 plus "...", giving 11 characters.
 		if(name.Length > 10) {

@@ -48,10 +48,6 @@ public static class RatingManager
 
 	private static bool Show()
 	{
-		bool shown = false;
-
-		shown = RatingAndroid.Show();
-
-		return shown;
+		return RatingAndroid.Show();
 	}
 }

@@ -79,7 +79,7 @@ public class RecordingPlayer : MonoBehaviour {
 
             // The squared distance moved this frame is scaled into degrees. A move of 0.1 units
             // gives 0.01 × 2000 / π ≈ 6.4°.
-            RotateWheels(sqrMag * 2E+3f / 3.1415927f);
+            RotateWheels(sqrMag * 2000f / Mathf.PI);
         }
     }
 

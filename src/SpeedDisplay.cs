@@ -15,8 +15,7 @@ public class SpeedDisplay : MonoBehaviour {
 		drivetrain		= dt;
 		// The bar's full scale is twice veloLimit converted from m/s to km/h; for example, 20 m/s
 		// gives 144.
-		var newMaxSpeed	= dt.veloLimit * 2f * 3.6f;
-		maxSpeed 		= newMaxSpeed;
+		maxSpeed 		= dt.veloLimit * 2f * 3.6f;
 	}
 
 	private void Update () {

@@ -55,8 +55,7 @@ public class TrackRecordings : MonoBehaviour
         {
             // Draw again while the pick is in the recent history. If the array has no more entries
             // than the history holds, repeats are accepted instead.
-            TextAsset selected = carRecords.GetRandom();
-            ret = selected;
+            ret = carRecords.GetRandom();
         }
         while (lastUsedNames.Contains(ret.name) && carRecords.Length > lastUsedNames.Count);
 
